@@ -1,0 +1,32 @@
+using System.CommandLine.Invocation;
+using Spectre.Console;
+using Sellerix.Storage.Tool.Services;
+
+namespace Sellerix.Storage.Tool.CommandHandlers;
+
+internal class DeleteDocumentCommandHandler : ICommandHandler
+{
+    public string DocName { get; set; } = null!;
+
+    public int Invoke(InvocationContext context)
+    {
+        if (string.IsNullOrEmpty(DocName))
+        {
+            return -1;
+        }
+
+        var googleDriveService = new DocumentService();
+        googleDriveService.DeleteStorageDoc(DocName);
+
+        // The message is printed even if no document with that name existed.
+        AnsiConsole.WriteLine();
+        AnsiConsole.WriteLine("File was deleted " + DocName + ".");
+
+        return 0;
+    }
+
+    public Task<int> InvokeAsync(InvocationContext context)
+    {
+        return Task.FromResult(Invoke(context));
+    }
+}

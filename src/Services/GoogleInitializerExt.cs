@@ -1,0 +1,17 @@
+using Google.Apis.Services;
+
+namespace Services
+{
+    public static class GoogleInitializerExt
+    {
+        /// <summary>
+        /// Builds a new DriveService for each call; nothing is cached.
+        /// </summary>
+        public static Google.Apis.Drive.v3.DriveService GetDriveService(this BaseClientService.Initializer initializer)
+        {
+            var service = new Google.Apis.Drive.v3.DriveService(initializer);
+
+            return service;
+        }
+    }
+}
