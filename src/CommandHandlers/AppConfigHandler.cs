@@ -7,7 +7,6 @@ namespace CommandHandlers
     public static class AppConfigHandler
     {
         public static string ConfigPath = string.Empty;
-        public static AppConfig AppConfig = new();
 
         public static bool LoadConfig(string configPath)
         {

@@ -29,7 +29,7 @@ namespace CommandHandlers
             }
             
             // This changes only the shared in-memory config; nothing is written to disk here.
-            AppConfigHandler.AppConfig.BranchName = BranchName;
+            AppConfig.BranchName = BranchName;
             AnsiConsole.WriteLine("Branch name added - " + BranchName + ".");
             
             return Task.FromResult(0);

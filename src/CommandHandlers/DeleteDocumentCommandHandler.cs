@@ -1,6 +1,5 @@
 using Spectre.Console;
 using Sellerix.Storage.Tool;
-using Sellerix.Storage.Tool.Models.Dtos;
 using Sellerix.Storage.Tool.Services;
 using System;
 using System.CommandLine.Invocation;

@@ -37,7 +37,7 @@ namespace CommandHandlers
                 return Task.FromResult(-1);
             }
             
-            AppConfigHandler.AppConfig.GoogleApplicationName = ProjectName;
+            AppConfig.GoogleApplicationName = ProjectName;
             AnsiConsole.WriteLine("Project name added - " + ProjectName + ".");
             
             // A failure here returns -1, but the earlier assignment is not rolled back.
@@ -47,7 +47,7 @@ namespace CommandHandlers
                 return Task.FromResult(-1);
             }
             
-            AppConfigHandler.AppConfig.GoogleApplicationName = ProjectShortName;
+            AppConfig.GoogleApplicationName = ProjectShortName;
             AnsiConsole.WriteLine("Short project name is - " + ProjectShortName + ".");
 
             return Task.FromResult(0);

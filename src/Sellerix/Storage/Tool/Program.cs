@@ -1,7 +1,7 @@
 using CommandHandlers;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
-using Sellerix.Storage.Tool.Commands;
+using Commands;
 using System;
 using System.CommandLine;
 using System.CommandLine.Builder;

@@ -6,7 +6,6 @@ namespace Sellerix.Storage.Tool.CommandHandlers;
 public static class AppConfigHandler
 {
     public static string ConfigPath = string.Empty;
-    public static AppConfig AppConfig = new();
 
     /// <summary>
     /// Stores the path even when the file is missing, so later credential loading uses it either

@@ -16,7 +16,7 @@ internal class BranchNameCommandHandler : ICommandHandler
         }
 
         // Only the in-memory config changes; nothing is written to disk.
-        AppConfigHandler.AppConfig.BranchName = BranchName;
+        AppConfig.BranchName = BranchName;
 
         return 0;
     }

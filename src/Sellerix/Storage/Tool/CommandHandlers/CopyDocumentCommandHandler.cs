@@ -44,20 +44,18 @@ internal class CopyDocumentCommandHandler : ICommandHandler
     /// </summary>
     public bool CopyStorageDoc(string fromEnv, string toEnv, bool? withoutStorage = false, bool? withoutLocalization = false)
     {
-        var appConfig = AppConfigHandler.AppConfig;
-
         // Both names must have been set by earlier commands in this process before copying.
-        if (string.IsNullOrEmpty(appConfig.ProjectShortName))
+        if (string.IsNullOrEmpty(AppConfig.ProjectShortName))
             throw new Exception("ProjectShortName not set, pls set Project Short Name, use command: -p_sn ProjectShortName");
 
-        if(string.IsNullOrEmpty(appConfig.GoogleApplicationName))
+        if(string.IsNullOrEmpty(AppConfig.GoogleApplicationName))
             throw new Exception("Project Name (GoogleApplicationName) not set, pls set Project Name, use command: -p_name ProjectName");
 
-        var fromStorageDocName = string.Format(appConfig.StorageDocPattern, fromEnv);
-        var fromLocalizationDocName = string.Format(appConfig.LocalizationDocPattern, fromEnv);
+        var fromStorageDocName = string.Format(AppConfig.StorageDocPattern, fromEnv);
+        var fromLocalizationDocName = string.Format(AppConfig.LocalizationDocPattern, fromEnv);
 
-        var toStorageDocName = string.Format(appConfig.StorageDocPattern, toEnv);
-        var toLocalizationDocName = string.Format(appConfig.LocalizationDocPattern, toEnv);
+        var toStorageDocName = string.Format(AppConfig.StorageDocPattern, toEnv);
+        var toLocalizationDocName = string.Format(AppConfig.LocalizationDocPattern, toEnv);
 
         var googleDriveService = new DocumentService();
         googleDriveService.CopyStorageDoc(fromStorageDocName, fromLocalizationDocName, toStorageDocName, toLocalizationDocName, toEnv, withoutStorage, withoutLocalization);

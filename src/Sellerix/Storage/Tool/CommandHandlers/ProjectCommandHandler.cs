@@ -16,7 +16,7 @@ internal class ProjectCommandHandler : ICommandHandler
         }
 
         // This name is also the project folder that folder-structure creation looks up.
-        AppConfigHandler.AppConfig.GoogleApplicationName = ProjectName;
+        AppConfig.GoogleApplicationName = ProjectName;
 
         AnsiConsole.WriteLine("Project name added - " + ProjectName + ".");
 

@@ -17,7 +17,7 @@ internal class ShortNameProjectCommandHandler : ICommandHandler
         }
 
         // Required by the copy command before any document name is built.
-        AppConfigHandler.AppConfig.ProjectShortName = ProjectShortName;
+        AppConfig.ProjectShortName = ProjectShortName;
 
         AnsiConsole.WriteLine("Short project name is - " + ProjectShortName + ".");
 

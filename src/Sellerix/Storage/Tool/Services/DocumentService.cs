@@ -95,12 +95,12 @@ public class DocumentService
 
         try
         {
-            var projectFolder = FindObjectWithFields(initializer, AppConfigHandler.AppConfig.GoogleApplicationName, "*", "mimeType='application/vnd.google-apps.folder'");
+            var projectFolder = FindObjectWithFields(initializer, AppConfig.GoogleApplicationName, "*", "mimeType='application/vnd.google-apps.folder'");
 
             // The project folder is never created here; it must already exist under the configured
             // application name.
             if (projectFolder == null)
-                throw new Exception("Can't find main Project folder: " + AppConfigHandler.AppConfig.GoogleApplicationName);
+                throw new Exception("Can't find main Project folder: " + AppConfig.GoogleApplicationName);
 
             var storagesFolder = GetOrCreateFolder("Storages", initializer, projectFolder.Id, driveService);
 
