@@ -36,7 +36,8 @@ namespace Services
         {
             var initializer = new BaseClientService.Initializer
             {
-                HttpClientInitializer = (IConfigurableHttpClientInitializer)Credential
+                HttpClientInitializer = (IConfigurableHttpClientInitializer)Credential,
+                BaseUri = Environment.GetEnvironmentVariable("GOOGLE_API_BASE_URI")
             };
 
             return initializer;
