@@ -1,7 +1,7 @@
 using Spectre.Console;
 using Spectre.Console.Rendering;
 using Sellerix.Storage.Tool;
-using Sellerix.Storage.Tool.Services;
+using Services;
 using System;
 using System.CommandLine;
 using System.CommandLine.Invocation;

@@ -1,6 +1,6 @@
 using Spectre.Console;
 using Sellerix.Storage.Tool;
-using Sellerix.Storage.Tool.Services;
+using Services;
 using System;
 using System.CommandLine.Invocation;
 using System.CommandLine.IO;
