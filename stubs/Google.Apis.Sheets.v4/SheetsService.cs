@@ -22,7 +22,7 @@ namespace Google.Apis.Sheets.v4
 
         public override string BasePath => "";
 
-        public override IList<string> Features => new string[0];
+        public override IList<string> Features => Array.Empty<string>();
 
         public virtual SpreadsheetsResource Spreadsheets { get; }
 

@@ -48,7 +48,11 @@ public sealed class StandIn : IDisposable
     public List<StoredFile> In(string folderName) =>
         Files.Where(f => f.Parents.Contains(Files.Single(folder => folder.Name == folderName).Id)).ToList();
 
-    public async Task<(int ExitCode, string Error)> Run(params string[] args)
+    public Task<(int ExitCode, string Error)> Run(params string[] args) =>
+        Main(new[] { "-cfgl", CredentialsPath, "-p_name", ProjectName, "-p_sn", "MP" }.Concat(args).ToArray());
+
+    /// <summary>The tool's Main with these arguments: its exit code and what it wrote to standard error.</summary>
+    public static async Task<(int ExitCode, string Error)> Main(params string[] args)
     {
         // AppConfig lives as long as the test process: no run may see an earlier run's -branch.
         AppConfig.BranchName = null!;
@@ -57,8 +61,7 @@ public sealed class StandIn : IDisposable
         Console.SetError(error);
         try
         {
-            var exitCode = await Program.Main(new[] { "-cfgl", CredentialsPath, "-p_name", ProjectName, "-p_sn", "MP" }.Concat(args).ToArray());
-            return (exitCode, error.ToString());
+            return (await Program.Main(args), error.ToString());
         }
         finally
         {

@@ -9,20 +9,10 @@ public class ToolTests
     [Fact]
     public async Task A_config_file_that_does_not_exist_is_refused()
     {
-        var error = new StringWriter();
-        var standardError = Console.Error;
-        Console.SetError(error);
-        try
-        {
-            var exitCode = await Program.Main(new[] { "-cfgl", "/no/such.json", "-p_name", "P", "-p_sn", "S", "deletedoc", "-doc", "X" });
+        var (exitCode, error) = await StandIn.Main("-cfgl", "/no/such.json", "-p_name", "P", "-p_sn", "S", "deletedoc", "-doc", "X");
 
-            Assert.Equal(1, exitCode);
-            Assert.Contains("The config file does not exist. File path: /no/such.json", error.ToString());
-        }
-        finally
-        {
-            Console.SetError(standardError);
-        }
+        Assert.Equal(1, exitCode);
+        Assert.Contains("The config file does not exist. File path: /no/such.json", error);
     }
 
     [Fact]
