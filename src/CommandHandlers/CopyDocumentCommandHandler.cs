@@ -18,9 +18,8 @@ namespace CommandHandlers
 
         public Task<int> InvokeAsync(InvocationContext context)
         {
-            // The check fails only when both names are empty; a single missing name passes
-            // through.
-            if (string.IsNullOrEmpty(NameEnvFrom) && string.IsNullOrEmpty(NameEnvTo))
+            // The check fails when either name is empty.
+            if (string.IsNullOrEmpty(NameEnvFrom) || string.IsNullOrEmpty(NameEnvTo))
             {
                 const string message = "Enironment names is not valid, pls repeat.";
 
@@ -35,8 +34,7 @@ namespace CommandHandlers
             // both.
             if (DocType.Contains("storage"))
             {
-                // Storage only: withoutLocalization is true, yet localization is still copied if
-                // its target name is empty.
+                // Storage only: withoutLocalization is true.
                 CopyStorageDoc(NameEnvFrom, NameEnvTo, false, true);
 
                 return Task.FromResult(0);

@@ -46,8 +46,12 @@ namespace CommandHandlers
             }
 
             var docService = new DocumentService();
-            // The success line below is printed only if this call returns without throwing.
-            docService.DeleteStorageDoc(DocName);
+            // The success line below is printed only if a document was found and deleted.
+            if (!docService.DeleteStorageDoc(DocName))
+            {
+                AnsiConsole.Write(new Text("File not found " + DocName + ".", new Style(Color.Red)));
+                return Task.FromResult(-1);
+            }
 
             AnsiConsole.WriteLine();
             AnsiConsole.WriteLine("File was deleted " + DocName + ".");

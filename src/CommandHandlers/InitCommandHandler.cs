@@ -23,7 +23,7 @@ namespace CommandHandlers
         
         public Task<int> InvokeAsync(InvocationContext context)
         {
-            if (string.IsNullOrEmpty(ConfigLink) && AppConfigHandler.LoadConfig(ConfigLink))
+            if (string.IsNullOrEmpty(ConfigLink) || !AppConfigHandler.LoadConfig(ConfigLink))
             {
                 AnsiConsole.Write(new Text("Link is not valid, pls repeat.", new Style().Foreground(Color.Red)));
                 return Task.FromResult(-1);
@@ -47,7 +47,7 @@ namespace CommandHandlers
                 return Task.FromResult(-1);
             }
             
-            AppConfig.GoogleApplicationName = ProjectShortName;
+            AppConfig.ProjectShortName = ProjectShortName;
             AnsiConsole.WriteLine("Short project name is - " + ProjectShortName + ".");
 
             return Task.FromResult(0);

@@ -2,6 +2,7 @@ using Extensions;
 using Google;
 using Google.Apis.Drive.v3;
 using Google.Apis.Drive.v3.Data;
+using Google.Apis.Requests;
 using Google.Apis.Services;
 using Sellerix.Storage.Tool;
 using File = Google.Apis.Drive.v3.Data.File;
@@ -41,15 +42,17 @@ namespace Services
             DriveService driveService = _googleDriveServices.Auth().GetDriveService();
             // The listing has no mime filter and compares names case-sensitively, so a folder or
             // other file with this exact name can match; the first match only is deleted.
-            File fileStorageToCopy = driveService.Files.List().Execute().Files.FirstOrDefault(x => x.Name == docName);
+            File fileStorageToCopy = new PageStreamer<File, FilesResource.ListRequest, FileList, string>(
+                    (request, token) => request.PageToken = token, response => response.NextPageToken, response => response.Files)
+                .Fetch(driveService.Files.List()).FirstOrDefault(x => x.Name == docName);
 
             if (fileStorageToCopy != null)
             {
                 driveService.Files.Delete(fileStorageToCopy.Id).Execute();
             }
 
-            // Returns true whether or not a document was found and deleted.
-            return true;
+            // Returns false when no document has this name.
+            return fileStorageToCopy != null;
         }
 
         /// <summary>
@@ -61,20 +64,23 @@ namespace Services
         /// <param name="query"></param>
         private static File FindObjectWithFields(BaseClientService.Initializer initializer, string fileName, string fields, string query)
         {
-            DriveService driveService = initializer.GetDriveService();
+            using DriveService driveService = initializer.GetDriveService();
 
             FilesResource.ListRequest listRequest = driveService.Files.List();
             listRequest.Q = query;
 
-            FileList result = listRequest.Execute();
+            // Every result page is read.
+            List<File> result = new PageStreamer<File, FilesResource.ListRequest, FileList, string>(
+                    (request, token) => request.PageToken = token, response => response.NextPageToken, response => response.Files)
+                .Fetch(listRequest).ToList();
 
             // An empty query result gives null, the same as no name match, so callers cannot tell
             // the two apart.
-            if (!result.Files.Any()) return null;
+            if (!result.Any()) return null;
 
             // Only the first case-insensitive name match is used; duplicates with the same name
             // are ignored.
-            File localizationDoc = result.Files.FirstOrDefault(x => x.Name.Equals(fileName, StringComparison.InvariantCultureIgnoreCase));
+            File localizationDoc = result.FirstOrDefault(x => x.Name.Equals(fileName, StringComparison.InvariantCultureIgnoreCase));
             if (localizationDoc == null) return null;
 
             // A second request fetches the file again so that the requested fields are returned,
@@ -174,9 +180,8 @@ namespace Services
                     CopyDocAndArchive(copySheetName, initializer, archiveFolder, driveService, envFolder, originalFile);
                 }
 
-                // This is true whenever the target localization name is empty, even if
-                // withoutLocalization is true.
-                if (string.IsNullOrEmpty(copyLocalizationSheetName) ||
+                // Skipped when the target localization name is empty or withoutLocalization is true.
+                if (!string.IsNullOrEmpty(copyLocalizationSheetName) &&
                     (withoutLocalization == null || withoutLocalization == false))
                 {
                     File localizationDoc = FindObjectWithFields(initializer, originalLocalizationSheetName, "*",

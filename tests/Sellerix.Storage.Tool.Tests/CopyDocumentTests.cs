@@ -1,3 +1,5 @@
+using GoogleApiServer;
+
 namespace Sellerix.Storage.Tool.Tests;
 
 public class CopyDocumentTests
@@ -46,6 +48,19 @@ public class CopyDocumentTests
 
         Assert.Equal(new[] { "Archives qa", "MP Storage Localization qa-feature", "MP Storage qa-feature" },
             standIn.In("qa").Select(f => f.Name).Order());
+    }
+
+    [Fact]
+    public async Task Sheets_past_the_first_result_page_are_found_and_deleted()
+    {
+        var others = Enumerable.Range(0, 100).Select(i => new StoredFile { Id = "other " + i, Name = "Other " + i, MimeType = StandIn.Sheet });
+        using var standIn = new StandIn(others.Concat(StandIn.Project(DevSheets)).ToArray());
+
+        Assert.Equal(0, (await standIn.Run("copydoc", "-envfrom", "dev", "-envto", "qa")).ExitCode);
+        Assert.Equal(0, (await standIn.Run("deletedoc", "-doc", "MP Storage Localization dev-Main")).ExitCode);
+
+        Assert.Equal(new[] { "Archives qa", "MP Storage Localization qa-Main", "MP Storage qa-Main" }, standIn.In("qa").Select(f => f.Name).Order());
+        Assert.Equal(new[] { "MP Storage dev-Main" }, standIn.In("dev").Select(f => f.Name));
     }
 
     [Fact]

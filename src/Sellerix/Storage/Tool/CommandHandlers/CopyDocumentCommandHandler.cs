@@ -11,8 +11,8 @@ internal class CopyDocumentCommandHandler : ICommandHandler
 
     public int Invoke(InvocationContext context)
     {
-        // Bails out only when both names are empty; one empty name still proceeds.
-        if (string.IsNullOrEmpty(NameEnvFrom) &&
+        // Bails out when either name is empty.
+        if (string.IsNullOrEmpty(NameEnvFrom) ||
             string.IsNullOrEmpty(NameEnvTo))
         {
             return -1;

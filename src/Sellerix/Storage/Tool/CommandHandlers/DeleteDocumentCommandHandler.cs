@@ -16,9 +16,12 @@ internal class DeleteDocumentCommandHandler : ICommandHandler
         }
 
         var googleDriveService = new DocumentService();
-        googleDriveService.DeleteStorageDoc(DocName);
+        if (!googleDriveService.DeleteStorageDoc(DocName))
+        {
+            AnsiConsole.Write(new Text("File not found " + DocName + ".", new Style(Color.Red)));
+            return -1;
+        }
 
-        // The message is printed even if no document with that name existed.
         AnsiConsole.WriteLine();
         AnsiConsole.WriteLine("File was deleted " + DocName + ".");
 

@@ -19,7 +19,7 @@ internal class CreateStorageFolderStructureCommand : Command
         base(CommandName, CommandDescription)
     {
         Option<string> envNameOption = new(
-            new[] { "--nameEnv", "-env" },
+            new[] { "--envName", "-env" },
             "Environment name");
 
         envNameOption.IsRequired = true;

@@ -1,6 +1,7 @@
 using System.Linq.Expressions;
 using Google.Apis.Drive.v3;
 using Google.Apis.Drive.v3.Data;
+using Google.Apis.Requests;
 using Google.Apis.Services;
 using Sellerix.Storage.Tool.CommandHandlers;
 using Sellerix.Storage.Tool.Extensions;
@@ -35,18 +36,19 @@ public class DocumentService
     }
 
     /// <summary>
-    /// Returns true whether or not a document with that name existed; any API failure surfaces as
-    /// an exception instead.
+    /// Returns false when no document has that name; any API failure surfaces as an exception
+    /// instead.
     /// </summary>
     public bool DeleteStorageDoc(string docName)
     {
         var driveService = _googleDriveServices.Auth().GetDriveService();
 
         var listRequest = driveService.Files.List();
-        var drivesResponse = listRequest.Execute();
+        var drivesResponse = new PageStreamer<File, FilesResource.ListRequest, FileList, string>(
+            (request, token) => request.PageToken = token, response => response.NextPageToken, response => response.Files).Fetch(listRequest);
 
         // Name match here is case-sensitive, unlike the lookups that use FindObjectWithFields.
-        var document = drivesResponse.Files.FirstOrDefault(x => x.Name == docName);
+        var document = drivesResponse.FirstOrDefault(x => x.Name == docName);
 
         if (document != null)
         {
@@ -54,7 +56,7 @@ public class DocumentService
             var deleteResponse = deleteRequest.Execute();
         }
 
-        return true;
+        return document != null;
     }
 
     /// <summary>
@@ -63,16 +65,17 @@ public class DocumentService
     /// </summary>
     private static File? FindObjectWithFields(BaseClientService.Initializer initializer, string fileName, string fields, string query)
     {
-        var driveService = initializer.GetDriveService();
+        using var driveService = initializer.GetDriveService();
         var getFieldsRequest = driveService.Files.List();
         getFieldsRequest.Q = query;
-        var requestResponse = getFieldsRequest.Execute();
+        var requestResponse = new PageStreamer<File, FilesResource.ListRequest, FileList, string>(
+            (request, token) => request.PageToken = token, response => response.NextPageToken, response => response.Files).Fetch(getFieldsRequest).ToList();
 
-        if (!requestResponse.Files.Any())
+        if (!requestResponse.Any())
             return null;
 
         // When several files share a name, the first one returned by the list call wins.
-        var document = requestResponse.Files.FirstOrDefault(x => x.Name.Equals(fileName, StringComparison.InvariantCultureIgnoreCase));
+        var document = requestResponse.FirstOrDefault(x => x.Name.Equals(fileName, StringComparison.InvariantCultureIgnoreCase));
 
         if (document == null)
             return null;
@@ -156,9 +159,8 @@ public class DocumentService
                 CopyDocAndArchive(copySheetName, initializer, archiveFolder, driveService, envFolder, findOriginalStorageDoc);
             }
 
-            // An empty target localization name forces this branch even when localization is
-            // excluded.
-            if (string.IsNullOrEmpty(copyLocalizationSheetName) || withoutLocalization == null || !withoutLocalization.Value)
+            // An empty target localization name skips this branch, as localization being excluded does.
+            if (!string.IsNullOrEmpty(copyLocalizationSheetName) && (withoutLocalization == null || !withoutLocalization.Value))
             {
                 var findOriginalLocalizationDoc = FindObjectWithFields(initializer, originalLocalizationSheetName, "*", "mimeType='application/vnd.google-apps.spreadsheet'");
 
