@@ -14,6 +14,12 @@ namespace Services
         private readonly GoogleDriveServices _googleDriveServices;
 
         /// <summary>
+        /// Reads every page of a Drive file list.
+        /// </summary>
+        private static readonly PageStreamer<File, FilesResource.ListRequest, FileList, string> FilePages =
+            new((request, token) => request.PageToken = token, response => response.NextPageToken, response => response.Files);
+
+        /// <summary>
         /// init google services: drive and spreadsheets
         /// </summary>
         public DocumentService()
@@ -42,9 +48,7 @@ namespace Services
             DriveService driveService = _googleDriveServices.Auth().GetDriveService();
             // The listing has no mime filter and compares names case-sensitively, so a folder or
             // other file with this exact name can match; the first match only is deleted.
-            File fileStorageToCopy = new PageStreamer<File, FilesResource.ListRequest, FileList, string>(
-                    (request, token) => request.PageToken = token, response => response.NextPageToken, response => response.Files)
-                .Fetch(driveService.Files.List()).FirstOrDefault(x => x.Name == docName);
+            File fileStorageToCopy = FilePages.Fetch(driveService.Files.List()).FirstOrDefault(x => x.Name == docName);
 
             if (fileStorageToCopy != null)
             {
@@ -69,10 +73,7 @@ namespace Services
             FilesResource.ListRequest listRequest = driveService.Files.List();
             listRequest.Q = query;
 
-            // Every result page is read.
-            List<File> result = new PageStreamer<File, FilesResource.ListRequest, FileList, string>(
-                    (request, token) => request.PageToken = token, response => response.NextPageToken, response => response.Files)
-                .Fetch(listRequest).ToList();
+            List<File> result = FilePages.Fetch(listRequest).ToList();
 
             // An empty query result gives null, the same as no name match, so callers cannot tell
             // the two apart.

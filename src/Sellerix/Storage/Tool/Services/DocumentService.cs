@@ -17,6 +17,12 @@ public class DocumentService
 {
     private readonly GoogleDriveServices _googleDriveServices;
 
+    /// <summary>
+    /// Reads every page of a Drive file list.
+    /// </summary>
+    private static readonly PageStreamer<File, FilesResource.ListRequest, FileList, string> FilePages =
+        new((request, token) => request.PageToken = token, response => response.NextPageToken, response => response.Files);
+
     public DocumentService()
     {
         _googleDriveServices = new GoogleDriveServices();
@@ -44,8 +50,7 @@ public class DocumentService
         var driveService = _googleDriveServices.Auth().GetDriveService();
 
         var listRequest = driveService.Files.List();
-        var drivesResponse = new PageStreamer<File, FilesResource.ListRequest, FileList, string>(
-            (request, token) => request.PageToken = token, response => response.NextPageToken, response => response.Files).Fetch(listRequest);
+        var drivesResponse = FilePages.Fetch(listRequest);
 
         // Name match here is case-sensitive, unlike the lookups that use FindObjectWithFields.
         var document = drivesResponse.FirstOrDefault(x => x.Name == docName);
@@ -68,8 +73,7 @@ public class DocumentService
         using var driveService = initializer.GetDriveService();
         var getFieldsRequest = driveService.Files.List();
         getFieldsRequest.Q = query;
-        var requestResponse = new PageStreamer<File, FilesResource.ListRequest, FileList, string>(
-            (request, token) => request.PageToken = token, response => response.NextPageToken, response => response.Files).Fetch(getFieldsRequest).ToList();
+        var requestResponse = FilePages.Fetch(getFieldsRequest).ToList();
 
         if (!requestResponse.Any())
             return null;
