@@ -48,15 +48,15 @@ namespace Services
             DriveService driveService = _googleDriveServices.Auth().GetDriveService();
             // The listing has no mime filter and compares names case-sensitively, so a folder or
             // other file with this exact name can match; the first match only is deleted.
-            File fileStorageToCopy = FilePages.Fetch(driveService.Files.List()).FirstOrDefault(x => x.Name == docName);
+            File fileToDelete = FilePages.Fetch(driveService.Files.List()).FirstOrDefault(x => x.Name == docName);
 
-            if (fileStorageToCopy != null)
+            if (fileToDelete != null)
             {
-                driveService.Files.Delete(fileStorageToCopy.Id).Execute();
+                driveService.Files.Delete(fileToDelete.Id).Execute();
             }
 
             // Returns false when no document has this name.
-            return fileStorageToCopy != null;
+            return fileToDelete != null;
         }
 
         /// <summary>
@@ -81,12 +81,12 @@ namespace Services
 
             // Only the first case-insensitive name match is used; duplicates with the same name
             // are ignored.
-            File localizationDoc = result.FirstOrDefault(x => x.Name.Equals(fileName, StringComparison.InvariantCultureIgnoreCase));
-            if (localizationDoc == null) return null;
+            File document = result.FirstOrDefault(x => x.Name.Equals(fileName, StringComparison.InvariantCultureIgnoreCase));
+            if (document == null) return null;
 
             // A second request fetches the file again so that the requested fields are returned,
             // since the list call returns only its default fields.
-            FilesResource.GetRequest request = driveService.Files.Get(localizationDoc.Id);
+            FilesResource.GetRequest request = driveService.Files.Get(document.Id);
             request.Fields = fields;
 
             return request.Execute();
@@ -119,7 +119,7 @@ namespace Services
 
                 File envFolder = GetOrCreateFolder(env, initializer, storageFolder.Id, driveService);
 
-                var archiveFolder = GetOrCreateFolder($"Archives {env}", initializer, envFolder.Id, driveService);
+                GetOrCreateFolder($"Archives {env}", initializer, envFolder.Id, driveService);
             }
             catch (GoogleApiException ex)
             {
@@ -209,20 +209,20 @@ namespace Services
             }
         }
 
-        private static File GetOrCreateFolder(string folderToCopy, BaseClientService.Initializer initializer,
+        private static File GetOrCreateFolder(string folderName, BaseClientService.Initializer initializer,
             string parentFolderId, DriveService driveService)
         {
             // Search is limited to direct children of the parent, so the same folder name can
             // exist under different parents.
             File folder =
-                FindObjectWithFields(initializer, folderToCopy, "*",
+                FindObjectWithFields(initializer, folderName, "*",
                     $"mimeType='application/vnd.google-apps.folder' and parents in '{parentFolderId}'");
 
             if (folder == null)
             {
                 folder = new File
                 {
-                    Name = folderToCopy,
+                    Name = folderName,
                     Parents = new List<string> { parentFolderId },
                     MimeType = "application/vnd.google-apps.folder",
                 };
@@ -240,11 +240,11 @@ namespace Services
         {
             // The existing target is found by name anywhere on the drive, not only inside the env
             // folder.
-            File fileStorageToCopy = FindObjectWithFields(initializer, copySheetName, "*", "mimeType='application/vnd.google-apps.spreadsheet'");
+            File documentToArchive = FindObjectWithFields(initializer, copySheetName, "*", "mimeType='application/vnd.google-apps.spreadsheet'");
 
             Console.WriteLine("Start copy file " + copySheetName);
 
-            if (fileStorageToCopy != null)
+            if (documentToArchive != null)
             {
                 //check if need to archive
                 File archive = new File
@@ -252,14 +252,14 @@ namespace Services
                     Name = $"Old-{copySheetName}-v until_{DateTime.UtcNow:g}",
                     Parents = new List<string> { archiveFolder.Id }
                 };
-                FilesResource.CopyRequest requestArchiveCopy = driveService.Files.Copy(archive, fileStorageToCopy.Id);
+                FilesResource.CopyRequest requestArchiveCopy = driveService.Files.Copy(archive, documentToArchive.Id);
                 requestArchiveCopy.Fields = "*";
                 // The archive copy is made before the delete, so the old document is never removed
                 // without a saved copy.
                 requestArchiveCopy.Execute();
 
                 //delete old storage after storage copy archive
-                driveService.Files.Delete(fileStorageToCopy.Id).Execute();
+                driveService.Files.Delete(documentToArchive.Id).Execute();
                 Console.WriteLine("Archive old file " + copySheetName);
             }
 
@@ -289,7 +289,7 @@ namespace Services
             // The cell gets the spreadsheet URL built from the document id.
             var localizationUrl = "https://docs.google.com/spreadsheets/d/" + localizationDoc.Id;
 
-            var s = new Google.Apis.Sheets.v4.Data.BatchUpdateValuesRequest()
+            var updateRequest = new Google.Apis.Sheets.v4.Data.BatchUpdateValuesRequest()
             {
                 Data = new List<Google.Apis.Sheets.v4.Data.ValueRange> {
                          new ()
@@ -306,7 +306,7 @@ namespace Services
             // The Get call confirms the spreadsheet exists; its id is then used for the update.
             var spreadsheet = service.Spreadsheets.Get(storageDoc.Id).Execute();
 
-            service.Spreadsheets.Values.BatchUpdate(s, spreadsheet.SpreadsheetId).Execute();
+            service.Spreadsheets.Values.BatchUpdate(updateRequest, spreadsheet.SpreadsheetId).Execute();
         }
     }
 }

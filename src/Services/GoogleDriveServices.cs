@@ -1,6 +1,5 @@
 using Google.Apis.Auth.OAuth2;
 using Google.Apis.Drive.v3;
-using Google.Apis.Http;
 using Google.Apis.Services;
 using Google.Apis.Sheets.v4;
 using Sellerix.Storage.Tool;
@@ -34,13 +33,11 @@ namespace Services
         /// <returns></returns>
         public BaseClientService.Initializer Auth()
         {
-            var initializer = new BaseClientService.Initializer
+            return new BaseClientService.Initializer
             {
-                HttpClientInitializer = (IConfigurableHttpClientInitializer)Credential,
+                HttpClientInitializer = Credential,
                 BaseUri = Environment.GetEnvironmentVariable("GOOGLE_API_BASE_URI")
             };
-
-            return initializer;
         }
 
         /// <summary>
@@ -49,9 +46,7 @@ namespace Services
         /// <param name="initializer"></param>
         public SheetsService GetSpreadsheetsService(BaseClientService.Initializer initializer)
         {
-            var service = new SheetsService(initializer);
-
-            return service;
+            return new SheetsService(initializer);
         }
 
         /// <summary>
@@ -61,9 +56,7 @@ namespace Services
         /// <returns></returns>
         public DriveService GetDriveService(BaseClientService.Initializer initializer)
         {
-            var service = new DriveService(initializer);
-
-            return service;
+            return new DriveService(initializer);
         }
 
         /// <summary>
@@ -76,10 +69,8 @@ namespace Services
             using var stream = new FileStream(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, AppConfig.ConfigPath.Replace("~/", "")),
                 FileMode.Open, FileAccess.Read, FileShare.Read);
 
-            var credential = GoogleCredential.FromStream(stream)
+            return GoogleCredential.FromStream(stream)
                 .CreateScoped(Scopes);
-
-            return credential;
         }
     }
 }

@@ -9,9 +9,7 @@ namespace Services
         /// </summary>
         public static Google.Apis.Drive.v3.DriveService GetDriveService(this BaseClientService.Initializer initializer)
         {
-            var service = new Google.Apis.Drive.v3.DriveService(initializer);
-
-            return service;
+            return new Google.Apis.Drive.v3.DriveService(initializer);
         }
     }
 }

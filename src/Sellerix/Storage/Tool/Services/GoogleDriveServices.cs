@@ -22,26 +22,20 @@ public class GoogleDriveServices
 
     public BaseClientService.Initializer Auth()
     {
-        var initializer = new BaseClientService.Initializer
+        return new BaseClientService.Initializer
         {
             HttpClientInitializer = Credential
         };
-
-        return initializer;
     }
 
     public SheetsService GetSpreadsheetsService(BaseClientService.Initializer initializer)
     {
-        var service = new SheetsService(initializer);
-
-        return service;
+        return new SheetsService(initializer);
     }
 
     public DriveService GetDriveService(BaseClientService.Initializer initializer)
     {
-        var service = new DriveService(initializer);
-
-        return service;
+        return new DriveService(initializer);
     }
 
     private GoogleCredential LoadCredentialsFromFile()

@@ -11,8 +11,6 @@ public static class GoogleInitializerExt
     public static DriveService GetDriveService(this BaseClientService.Initializer initializer)
     {
         // A new client is built on each call; nothing is cached.
-        var service = new DriveService(initializer);
-
-        return service;
+        return new DriveService(initializer);
     }
 }
