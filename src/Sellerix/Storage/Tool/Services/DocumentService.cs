@@ -34,11 +34,10 @@ public class DocumentService
     /// </summary>
     private File FindFile(BaseClientService.Initializer initializer, string fileName)
     {
-        var getFieldsRequest = _googleDriveServices.GetDriveService(initializer).Files.List();
-        getFieldsRequest.Q = "mimeType='application/vnd.google-apps.spreadsheet'";
-        var requestResponse = getFieldsRequest.Execute().Files.First(x => x.Name.Equals(fileName, StringComparison.InvariantCultureIgnoreCase));
+        var listRequest = _googleDriveServices.GetDriveService(initializer).Files.List();
+        listRequest.Q = "mimeType='application/vnd.google-apps.spreadsheet'";
 
-        return requestResponse;
+        return listRequest.Execute().Files.First(x => x.Name.Equals(fileName, StringComparison.InvariantCultureIgnoreCase));
     }
 
     /// <summary>
@@ -50,15 +49,15 @@ public class DocumentService
         var driveService = _googleDriveServices.Auth().GetDriveService();
 
         var listRequest = driveService.Files.List();
-        var drivesResponse = FilePages.Fetch(listRequest);
+        var files = FilePages.Fetch(listRequest);
 
         // Name match here is case-sensitive, unlike the lookups that use FindObjectWithFields.
-        var document = drivesResponse.FirstOrDefault(x => x.Name == docName);
+        var document = files.FirstOrDefault(x => x.Name == docName);
 
         if (document != null)
         {
             var deleteRequest = driveService.Files.Delete(document.Id);
-            var deleteResponse = deleteRequest.Execute();
+            deleteRequest.Execute();
         }
 
         return document != null;
@@ -71,24 +70,23 @@ public class DocumentService
     private static File? FindObjectWithFields(BaseClientService.Initializer initializer, string fileName, string fields, string query)
     {
         using var driveService = initializer.GetDriveService();
-        var getFieldsRequest = driveService.Files.List();
-        getFieldsRequest.Q = query;
-        var requestResponse = FilePages.Fetch(getFieldsRequest).ToList();
+        var listRequest = driveService.Files.List();
+        listRequest.Q = query;
+        var files = FilePages.Fetch(listRequest).ToList();
 
-        if (!requestResponse.Any())
+        if (!files.Any())
             return null;
 
         // When several files share a name, the first one returned by the list call wins.
-        var document = requestResponse.FirstOrDefault(x => x.Name.Equals(fileName, StringComparison.InvariantCultureIgnoreCase));
+        var document = files.FirstOrDefault(x => x.Name.Equals(fileName, StringComparison.InvariantCultureIgnoreCase));
 
         if (document == null)
             return null;
 
         var getRequest = driveService.Files.Get(document.Id);
         getRequest.Fields = fields;
-        var fileResult = getRequest.Execute();
 
-        return fileResult;
+        return getRequest.Execute();
     }
 
     /// <summary>
@@ -113,7 +111,7 @@ public class DocumentService
 
             var environmentFolder = GetOrCreateFolder(env, initializer, storagesFolder.Id, driveService);
 
-           var res = GetOrCreateFolder("Archives " + env, initializer, environmentFolder.Id, driveService);
+            GetOrCreateFolder("Archives " + env, initializer, environmentFolder.Id, driveService);
 
         }
         catch (Google.GoogleApiException ex)
@@ -140,9 +138,9 @@ public class DocumentService
         var initializer = _googleDriveServices.Auth();
         var driveService = initializer.GetDriveService();
 
-        var findOriginalStorageDoc = FindObjectWithFields(initializer, originalStorageSheetName, "*", "mimeType='application/vnd.google-apps.spreadsheet'");
+        var originalStorageDoc = FindObjectWithFields(initializer, originalStorageSheetName, "*", "mimeType='application/vnd.google-apps.spreadsheet'");
 
-        if (findOriginalStorageDoc == null)
+        if (originalStorageDoc == null)
             throw new Exception("Can't find main Storage doc file: " + originalStorageSheetName);
 
         try
@@ -160,20 +158,20 @@ public class DocumentService
             // A null flag counts as false, so storage is copied.
             if (withoutStorage == null || !withoutStorage.Value)
             {
-                CopyDocAndArchive(copySheetName, initializer, archiveFolder, driveService, envFolder, findOriginalStorageDoc);
+                CopyDocAndArchive(copySheetName, initializer, archiveFolder, driveService, envFolder, originalStorageDoc);
             }
 
             // An empty target localization name skips this branch, as localization being excluded does.
             if (!string.IsNullOrEmpty(copyLocalizationSheetName) && (withoutLocalization == null || !withoutLocalization.Value))
             {
-                var findOriginalLocalizationDoc = FindObjectWithFields(initializer, originalLocalizationSheetName, "*", "mimeType='application/vnd.google-apps.spreadsheet'");
+                var originalLocalizationDoc = FindObjectWithFields(initializer, originalLocalizationSheetName, "*", "mimeType='application/vnd.google-apps.spreadsheet'");
 
                 // A missing source localization doc ends the call quietly with true rather than
                 // failing.
-                if (findOriginalLocalizationDoc == null)
+                if (originalLocalizationDoc == null)
                     return true;
 
-                CopyDocAndArchive(copyLocalizationSheetName, initializer, archiveFolder, driveService, envFolder, findOriginalLocalizationDoc);
+                CopyDocAndArchive(copyLocalizationSheetName, initializer, archiveFolder, driveService, envFolder, originalLocalizationDoc);
 
                 // Runs after both copies so the storage sheet points at the newly created
                 // localization doc.
@@ -192,25 +190,25 @@ public class DocumentService
     /// Searches only direct children of the parent for a folder with this name; a new folder is
     /// created with only its id filled.
     /// </summary>
-    private static File GetOrCreateFolder(string folderToCopy, BaseClientService.Initializer initializer, string parentFolderId, DriveService driveService)
+    private static File GetOrCreateFolder(string folderName, BaseClientService.Initializer initializer, string parentFolderId, DriveService driveService)
     {
-        var envFolder =
-            FindObjectWithFields(initializer, folderToCopy, "*", $"mimeType='application/vnd.google-apps.folder' and parents in '{parentFolderId}'");
+        var folder =
+            FindObjectWithFields(initializer, folderName, "*", $"mimeType='application/vnd.google-apps.folder' and parents in '{parentFolderId}'");
 
-        if (envFolder == null)
+        if (folder == null)
         {
-            var environmentMetaData = new File
+            var folderMetaData = new File
             {
-                Name = folderToCopy, Parents = new List<string>() { parentFolderId }, MimeType = "application/vnd.google-apps.folder",
+                Name = folderName, Parents = new List<string>() { parentFolderId }, MimeType = "application/vnd.google-apps.folder",
 
             };
 
-            var request = driveService.Files.Create(environmentMetaData);
+            var request = driveService.Files.Create(folderMetaData);
             request.Fields = "id";
-            envFolder = request.Execute();
+            folder = request.Execute();
         }
 
-        return envFolder;
+        return folder;
     }
 
     /// <summary>
@@ -264,15 +262,15 @@ public class DocumentService
     {
         var initializer = _googleDriveServices.Auth();
 
-        var findLocalizationDoc = FindObjectWithFields(initializer, localizationDocName, "*", "mimeType='application/vnd.google-apps.spreadsheet'");
+        var localizationDoc = FindObjectWithFields(initializer, localizationDocName, "*", "mimeType='application/vnd.google-apps.spreadsheet'");
 
-        var findStorageDoc = FindObjectWithFields(initializer, storageDocName, "*", "mimeType='application/vnd.google-apps.spreadsheet'");
+        var storageDoc = FindObjectWithFields(initializer, storageDocName, "*", "mimeType='application/vnd.google-apps.spreadsheet'");
 
-        if (findLocalizationDoc == null ||
-            findStorageDoc == null)
+        if (localizationDoc == null ||
+            storageDoc == null)
             return;
 
-        var storageDocLink = "https://docs.google.com/spreadsheets/d/" + findLocalizationDoc.Id;
+        var localizationDocLink = "https://docs.google.com/spreadsheets/d/" + localizationDoc.Id;
 
         var request = new Google.Apis.Sheets.v4.Data.BatchUpdateValuesRequest
         {
@@ -286,21 +284,21 @@ public class DocumentService
                     Range = "LocalizationConfig!B1:B1",
                     Values = new List<IList<object>>
                     {
-                        new List<object> { $"\"{storageDocLink}\"" }
+                        new List<object> { $"\"{localizationDocLink}\"" }
                     }
                 }
             },
             ValueInputOption = "USER_ENTERED"
         };
 
-        var sSvc = _googleDriveServices.GetSpreadsheetsService(initializer);
+        var sheetsService = _googleDriveServices.GetSpreadsheetsService(initializer);
 
         // This fetch only supplies the spreadsheet id, which equals the Drive file id already
         // held.
-        var getSpreadsheetRequest = sSvc.Spreadsheets.Get(findStorageDoc.Id);
-        var fileResult = getSpreadsheetRequest.Execute();
+        var getSpreadsheetRequest = sheetsService.Spreadsheets.Get(storageDoc.Id);
+        var spreadsheet = getSpreadsheetRequest.Execute();
 
-        var batchRequest = sSvc.Spreadsheets.Values.BatchUpdate(request, fileResult.SpreadsheetId);
+        var batchRequest = sheetsService.Spreadsheets.Values.BatchUpdate(request, spreadsheet.SpreadsheetId);
         batchRequest.Execute();
     }
 
