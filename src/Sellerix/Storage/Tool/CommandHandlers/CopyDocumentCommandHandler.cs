@@ -57,8 +57,8 @@ internal class CopyDocumentCommandHandler : ICommandHandler
         var toStorageDocName = string.Format(AppConfig.StorageDocPattern, toEnv);
         var toLocalizationDocName = string.Format(AppConfig.LocalizationDocPattern, toEnv);
 
-        var googleDriveService = new DocumentService();
-        googleDriveService.CopyStorageDoc(fromStorageDocName, fromLocalizationDocName, toStorageDocName, toLocalizationDocName, toEnv, withoutStorage, withoutLocalization);
+        var documentService = new DocumentService();
+        documentService.CopyStorageDoc(fromStorageDocName, fromLocalizationDocName, toStorageDocName, toLocalizationDocName, toEnv, withoutStorage, withoutLocalization);
 
         return true;
     }

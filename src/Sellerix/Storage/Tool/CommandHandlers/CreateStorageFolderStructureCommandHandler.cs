@@ -16,9 +16,9 @@ internal class CreateStorageFolderStructureCommandHandler : ICommandHandler
             return -1;
         }
 
-        var googleDriveService = new DocumentService();
+        var documentService = new DocumentService();
 
-        googleDriveService.CheckStorageFolderStructure(EnvName);
+        documentService.CheckStorageFolderStructure(EnvName);
 
         // Reached only if no exception was thrown by the folder check.
         AnsiConsole.Write(new Text("Done.", new Style(Color.Green)));

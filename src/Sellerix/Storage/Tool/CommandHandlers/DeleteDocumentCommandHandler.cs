@@ -15,8 +15,8 @@ internal class DeleteDocumentCommandHandler : ICommandHandler
             return -1;
         }
 
-        var googleDriveService = new DocumentService();
-        if (!googleDriveService.DeleteStorageDoc(DocName))
+        var documentService = new DocumentService();
+        if (!documentService.DeleteStorageDoc(DocName))
         {
             AnsiConsole.Write(new Text("File not found " + DocName + ".", new Style(Color.Red)));
             return -1;

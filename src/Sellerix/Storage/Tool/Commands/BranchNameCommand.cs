@@ -14,12 +14,12 @@ internal class BranchNameCommand : Command
 
     public BranchNameCommand() : base(CommandName, CommandDescription)
     {
-        Option<string> optionProject = new(
+        Option<string> optionBranchName = new(
             new[] { "--branchName", "-branch" },
             "Branch name");
 
-        optionProject.IsRequired = true;
+        optionBranchName.IsRequired = true;
 
-        AddOption(optionProject);
+        AddOption(optionBranchName);
     }
 }
