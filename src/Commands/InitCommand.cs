@@ -22,8 +22,7 @@ namespace Commands
             {
                 if (argumentResult.Tokens.Count == 0)
                 {
-                    string message = "Link is not valid, pls repeat.";
-                    argumentResult.ErrorMessage = message;
+                    argumentResult.ErrorMessage = "Link is not valid, pls repeat.";
                     return null;
                 }
 
@@ -33,14 +32,13 @@ namespace Commands
                 // Checks a local path, not a remote link, despite the option name.
                 if (!File.Exists(configPath))
                 {
-                    string message = $"The config file does not exist. File path: {configPath}";
-                    argumentResult.ErrorMessage = message;
+                    argumentResult.ErrorMessage = $"The config file does not exist. File path: {configPath}";
                     return null;
                 }
 
                 AppConfig.ConfigPath = configPath;
 
-                return argumentResult.Tokens.Single().Value;
+                return configPath;
 
             }), false, "Config Link")
             {
@@ -53,8 +51,7 @@ namespace Commands
             {
                 if (argumentResult.Tokens.Count == 0)
                 {
-                    string message = "Project name is not valid, pls repeat.";
-                    argumentResult.ErrorMessage = message;
+                    argumentResult.ErrorMessage = "Project name is not valid, pls repeat.";
                     return null;
                 }
 
@@ -78,8 +75,7 @@ namespace Commands
             {
                 if (argumentResult.Tokens.Count == 0)
                 {
-                    string message = "Short project name is not valid, pls repeat.";
-                    argumentResult.ErrorMessage = message;
+                    argumentResult.ErrorMessage = "Short project name is not valid, pls repeat.";
                     return null;
                 }
 
