@@ -73,11 +73,8 @@ namespace Services
             FilesResource.ListRequest listRequest = driveService.Files.List();
             listRequest.Q = query;
 
-            List<File> result = FilePages.Fetch(listRequest).ToList();
-
-            // An empty query result gives null, the same as no name match, so callers cannot tell
-            // the two apart.
-            if (!result.Any()) return null;
+            // Pages are read only until the name matches; no match, or no result at all, gives null.
+            IEnumerable<File> result = FilePages.Fetch(listRequest);
 
             // Only the first case-insensitive name match is used; duplicates with the same name
             // are ignored.

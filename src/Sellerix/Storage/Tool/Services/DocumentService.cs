@@ -72,10 +72,8 @@ public class DocumentService
         using var driveService = initializer.GetDriveService();
         var listRequest = driveService.Files.List();
         listRequest.Q = query;
-        var files = FilePages.Fetch(listRequest).ToList();
-
-        if (!files.Any())
-            return null;
+        // Pages are read only until the name matches.
+        var files = FilePages.Fetch(listRequest);
 
         // When several files share a name, the first one returned by the list call wins.
         var document = files.FirstOrDefault(x => x.Name.Equals(fileName, StringComparison.InvariantCultureIgnoreCase));
